@@ -1,0 +1,119 @@
+using System;
+using System.Data;
+
+namespace LanreBex.Functions
+{
+    public class csQRsplit
+    {
+        public String pallet_id_;
+        public int qty_productos_;
+
+        /// <summary>
+        /// Splits one scanned label into a table with one row per product. The text is a header and
+        /// a body joined by "{p}", so a string without "{p}" or with an empty body throws on
+        /// indexing.
+        /// </summary>
+        private DataTable data_processing(string str)
+        {
+            string[] split1 = { "{p}" };
+            // Header form is "ip:<pallet>|qp:<count>"; removing these markers leaves the pallet id
+            // at index 0 and the product count at index 1.
+            string[] split2 = { "ip:", "|qp:", "{p}" };
+            string[] split3 = { "|" };
+            string[] data_split = str.Split(split1, StringSplitOptions.RemoveEmptyEntries);
+            string header1 = data_split[0];
+            string body1 = data_split[1];
+            string[] header_split = header1.Split(split2, StringSplitOptions.RemoveEmptyEntries);
+            pallet_id_ = header_split[0];
+            string qty_products = header_split[1];
+
+            DataTable dtout = new DataTable();
+            dtout.Columns.Add("pallet_id", typeof(string));
+            dtout.Columns.Add("description", typeof(string));
+            dtout.Columns.Add("lot", typeof(string));
+            dtout.Columns.Add("info", typeof(string));
+            dtout.Columns.Add("weight", typeof(string));
+            dtout.Columns.Add("size", typeof(string));
+            dtout.Columns.Add("packing", typeof(string));
+            dtout.Columns.Add("brand", typeof(string));
+            dtout.Columns.Add("quality", typeof(string));
+            dtout.Columns.Add("qty", typeof(string));
+
+            // An empty count maps to zero here; any other text that is not a number makes
+            // Convert.ToInt32 throw.
+            if (qty_products == "0" || qty_products == "")
+            {
+                qty_productos_ = 0;
+            }
+            else
+            {
+                qty_productos_ = Convert.ToInt32(qty_products);
+            }
+
+            // Each "|"-separated item becomes one row, and its ","-separated pairs hold key:value
+            // fields.
+            string[] split_b1 = body1.Split(split3, StringSplitOptions.RemoveEmptyEntries);
+            string[] split_b2 = { "," };
+
+            foreach(string bodyy1 in split_b1)
+            {
+                DataRow dr = dtout.NewRow();
+                dr["pallet_id"] = pallet_id_;
+                string[] split_b2_r = bodyy1.Split(split_b2, StringSplitOptions.RemoveEmptyEntries);
+
+                foreach(string bodyyy1 in split_b2_r)
+                {
+                    // Keys are matched against every piece of the pair, so a value that happens to
+                    // equal a key also reads the next piece, and a key at the end of the pair
+                    // throws on the index past the end.
+                    String[] x12 = bodyyy1.Split(':');
+                    int p = 0;
+
+                    foreach(string xx in x12)
+                    {
+                        switch (xx)
+                        {
+                            case "l":
+                                dr["lot"] = x12[p + 1];
+                                break;
+                            case "d":
+                                dr["description"] = x12[p + 1];
+                                break;
+                            case "s":
+                                dr["size"] = x12[p + 1];
+                                break;
+                            case "p":
+                                dr["packing"] = x12[p + 1];
+                                break;
+                            case "q":
+                                dr["quality"] = x12[p + 1];
+                                break;
+                            // Only "qb" fills qty; "q" alone is quality.
+                            case "qb":
+                                dr["qty"] = x12[p + 1];
+                                break;
+                            case "w":
+                                dr["weight"] = x12[p + 1];
+                                break;
+                            case "b":
+                                dr["brand"] = x12[p + 1];
+                                break;
+                            // Unknown keys are ignored, so their columns stay DBNull in the row.
+                            default:
+                                break;
+                        }
+                        
+                        // p tracks the index of xx so the value read is always the piece right
+                        // after the key.
+                        p = p + 1;
+                    }
+                }
+
+                dtout.Rows.Add(dr);
+            }
+
+            // Every value is kept as a string, including weight and qty; callers convert them.
+            return dtout;
+        }
+    }
+}
