@@ -6,6 +6,13 @@ namespace LanreBex
 {
     public partial class formInventory : ContentPage
     {
+        private Button btnBack, btnSaveInventoryDescription, btnSaveInventory, btnActionInputData, btnConfirmPallet, btnCancelPallet;
+        private Entry txtInventoryDescription, txtTempHiden, txtInputData;
+        private Label lblQtyPalletsCount, lblQtyBoxesCount, lblWeightTotal, lblIconInputDataScan, lblIconInputDataEdit, lblIconInputDataDelete, lblProgress;
+        private Label lblPallet1, lblPallet2, lblPallet3, lblPallet4, lblPallet5, lblPallet6, lblPallet7, lblPallet8, lblPallet9, lblPallet10, lblPallet11, lblPallet12;
+        private StackLayout stlIconInputData, stlInputData, stlActionInputData;
+        private CollectionView cvwDataProduct;
+
         private void InitializeComponent()
         {
             Color headerColor = Color.FromHex("#2196F3");

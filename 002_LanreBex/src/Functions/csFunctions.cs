@@ -1,9 +1,9 @@
 using System;
 using System.Data;
 
-namespace LanreBex.Functions
+namespace LanreBex
 {
-    public class csQRsplit
+    public class csFunctions
     {
         public String pallet_id_;
         public int qty_productos_;
@@ -13,7 +13,7 @@ namespace LanreBex.Functions
         /// a body joined by "{p}", so a string without "{p}" or with an empty body throws on
         /// indexing.
         /// </summary>
-        private DataTable data_processing(string str)
+        public DataTable data_processing(string str)
         {
             string[] split1 = { "{p}" };
             // Header form is "ip:<pallet>|qp:<count>"; removing these markers leaves the pallet id
@@ -29,7 +29,7 @@ namespace LanreBex.Functions
 
             DataTable dtout = new DataTable();
             dtout.Columns.Add("pallet_id", typeof(string));
-            dtout.Columns.Add("description", typeof(string));
+            dtout.Columns.Add("product", typeof(string));
             dtout.Columns.Add("lot", typeof(string));
             dtout.Columns.Add("info", typeof(string));
             dtout.Columns.Add("weight", typeof(string));
@@ -37,7 +37,7 @@ namespace LanreBex.Functions
             dtout.Columns.Add("packing", typeof(string));
             dtout.Columns.Add("brand", typeof(string));
             dtout.Columns.Add("quality", typeof(string));
-            dtout.Columns.Add("qty", typeof(string));
+            dtout.Columns.Add("qty_boxes", typeof(string));
 
             // An empty count maps to zero here; any other text that is not a number makes
             // Convert.ToInt32 throw.
@@ -77,7 +77,7 @@ namespace LanreBex.Functions
                                 dr["lot"] = x12[p + 1];
                                 break;
                             case "d":
-                                dr["description"] = x12[p + 1];
+                                dr["product"] = x12[p + 1];
                                 break;
                             case "s":
                                 dr["size"] = x12[p + 1];
@@ -88,9 +88,9 @@ namespace LanreBex.Functions
                             case "q":
                                 dr["quality"] = x12[p + 1];
                                 break;
-                            // Only "qb" fills qty; "q" alone is quality.
+                            // Only "qb" fills qty_boxes; "q" alone is quality.
                             case "qb":
-                                dr["qty"] = x12[p + 1];
+                                dr["qty_boxes"] = x12[p + 1];
                                 break;
                             case "w":
                                 dr["weight"] = x12[p + 1];
@@ -114,6 +114,51 @@ namespace LanreBex.Functions
 
             // Every value is kept as a string, including weight and qty; callers convert them.
             return dtout;
+        }
+
+        public string getPalletID()
+        {
+            return pallet_id_;
+        }
+
+        public int getQtyProductsOnPallet()
+        {
+            return qty_productos_;
+        }
+
+        /// <summary>
+        /// A new token that ties a session's rows together; 25 characters, the models' MaxLength.
+        /// </summary>
+        public string getTokenString()
+        {
+            return Guid.NewGuid().ToString("N").Substring(0, 25);
+        }
+
+        /// <summary>
+        /// Writes a scanned rack code through the company's pattern: each '#' takes the next
+        /// character of the code (the text after "r:"), any other character is copied, and what is
+        /// left of the code goes at the end. "##:##:##:#" and "r:0102033" give "01:02:03:3".
+        /// </summary>
+        public string GetPatronDeUbicacion(string pattern, string location)
+        {
+            string code = location.StartsWith("r:") ? location.Substring(2) : location;
+            string result = "";
+            int i = 0;
+
+            foreach (char c in pattern)
+            {
+                if (c != '#')
+                {
+                    result += c;
+                }
+                else if (i < code.Length)
+                {
+                    result += code[i];
+                    i++;
+                }
+            }
+
+            return result + code.Substring(i);
         }
     }
 }
