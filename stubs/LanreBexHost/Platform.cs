@@ -27,6 +27,8 @@ namespace LanreBexHost
 
         public Assembly[] GetAssemblies()
         {
+            // Xamarin.Forms.Xaml holds the loader of the app's embedded style sheets.
+            Assembly.Load("Xamarin.Forms.Xaml");
             return AppDomain.CurrentDomain.GetAssemblies();
         }
 

@@ -199,7 +199,8 @@ namespace LanreBexHost
                 case Entry entry:
                     return string.IsNullOrEmpty(entry.Text) ? "(" + entry.Placeholder + ")" : entry.Text;
                 case Label label:
-                    return label.Text ?? "";
+                    // A label with no text shows only its colour.
+                    return string.IsNullOrEmpty(label.Text) && label.BackgroundColor != Color.Default ? "(" + label.BackgroundColor.ToHex() + ")" : label.Text ?? "";
                 case Button button:
                     return button.Text;
                 case ImageButton image:
