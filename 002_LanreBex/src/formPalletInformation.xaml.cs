@@ -201,7 +201,7 @@ namespace LanreBex
             }
             // Zero stock overrides the hold and release styling and disables the button. This runs
             // after the onhold branch so it gets the final say.
-            if (Convert.ToInt16(lblStock.Text) == 0)
+            if (lblStock.Text.Split('\n').Sum(line => Convert.ToInt16(line)) == 0)
             {
                 btnSave.IsEnabled = false;
                 btnSave.Background = Color.LightGray;
