@@ -406,7 +406,64 @@ namespace LanreBex
             Grid.SetColumnSpan(cvwDataProduct, 4);
             cvwDataProduct.SelectionChanged += OnCollectionViewSelectionChanged;
             cvwDataProduct.IsEnabled = false;
-            cvwDataProduct.ItemTemplate = new DataTemplate(() => new StackLayout());
+            cvwDataProduct.ItemTemplate = new DataTemplate(() =>
+            {
+                var productGrid = new Grid { HeightRequest = 25 };
+                productGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(.3, GridUnitType.Star) });
+                productGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(.5, GridUnitType.Star) });
+                productGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(.2, GridUnitType.Star) });
+                productGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
+
+                var lblLot = new Label
+                {
+                    FontAttributes = FontAttributes.None,
+                    TextColor = Color.DarkCyan,
+                    VerticalOptions = LayoutOptions.Center,
+                    HorizontalOptions = LayoutOptions.Center
+                };
+                lblLot.SetBinding(Label.TextProperty, "lot");
+                Grid.SetColumn(lblLot, 0);
+                productGrid.Children.Add(lblLot);
+
+                var lblDescription = new Label
+                {
+                    FontAttributes = FontAttributes.None,
+                    TextColor = Color.DarkCyan,
+                    VerticalOptions = LayoutOptions.Center,
+                    HorizontalOptions = LayoutOptions.Center,
+                    FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label))
+                };
+                lblDescription.SetBinding(Label.TextProperty, "description");
+                Grid.SetColumn(lblDescription, 1);
+                productGrid.Children.Add(lblDescription);
+
+                var txtQtyOnPallet = new Entry
+                {
+                    StyleId = "txtQtyOnPallet",
+                    FontAttributes = FontAttributes.None,
+                    TextColor = Color.DarkCyan,
+                    VerticalOptions = LayoutOptions.Center,
+                    HorizontalOptions = LayoutOptions.Center,
+                    FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Entry)),
+                    Margin = new Thickness(-8),
+                    Keyboard = Keyboard.Numeric
+                };
+                txtQtyOnPallet.Focused += txtQtyOnPallet_Focused;
+                txtQtyOnPallet.BindingContextChanged += txtQtyOnPallet_BindingContextChanged;
+                txtQtyOnPallet.TextChanged += txtQtyOnPallet_TextChanged;
+                txtQtyOnPallet.SetBinding(Entry.TextProperty, "qty");
+                txtQtyOnPallet.SelectionLength = 2;
+                Grid.SetColumn(txtQtyOnPallet, 2);
+                productGrid.Children.Add(txtQtyOnPallet);
+
+                return new Frame
+                {
+                    Padding = new Thickness(2),
+                    CornerRadius = 2,
+                    IsClippedToBounds = true,
+                    Content = productGrid
+                };
+            });
             productsLayout.Children.Add(cvwDataProduct);
             mainGrid.Children.Add(productsLayout);
 

@@ -320,7 +320,7 @@ namespace LanreBex
                 prow["lot"] = lot;
 
                 dtPallets.Rows.Add(prow);
-
+                await App.SQLiteDB.SaveRackPalletAsync(objrackpallet);
 
                 // The display list is rebuilt from scratch each time, so it always mirrors every
                 // row in dtPallets.

@@ -52,7 +52,7 @@ namespace LanreBex
         public formShipping()
         {
             InitializeComponent();
-
+            cvwDataProduct.ItemTemplate = CreatePalletTemplate();
         }
 
         protected override void OnAppearing()
