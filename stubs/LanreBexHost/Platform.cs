@@ -88,7 +88,7 @@ namespace LanreBexHost
     /// </summary>
     class MainThread : SynchronizationContext
     {
-        public static MainThread Current;
+        public static new MainThread Current;
         public static Thread Thread;
 
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
