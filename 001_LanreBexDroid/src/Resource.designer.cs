@@ -9,5 +9,18 @@ namespace LanreBex.Droid
 		{
 			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 		}
+		
+		public partial class Style
+		{
+			
+			static Style()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style()
+			{
+			}
+		}
 	}
 }
