@@ -230,6 +230,7 @@ namespace LanreBexHost
             foreach (VisualElement ve in Tree(page).OfType<VisualElement>().Where(e => e.StyleId != null && Visible(e)))
             {
                 string kind = ve.GetType().Name + (ve.IsEnabled ? "" : ", disabled") + (ve == focused ? ", focused" : "");
+                string text = Text(ve);
                 if (ve is CollectionView cv)
                 {
                     List<View> views = Rows(cv);
@@ -239,9 +240,9 @@ namespace LanreBexHost
                         Console.WriteLine("  #" + i + ": " + string.Join(" | ", Tree(views[i]).Select(Text).Where(t => t != null).Select(Escape)));
                     }
                 }
-                else if (Text(ve) != null)
+                else if (text != null)
                 {
-                    Console.WriteLine(ve.StyleId + " [" + kind + "]: " + Escape(Text(ve)));
+                    Console.WriteLine(ve.StyleId + " [" + kind + "]: " + Escape(text));
                 }
             }
         }
