@@ -98,7 +98,7 @@ namespace LanreBex
             else if (action == "Edit")
             {
                 
-                for (int i=0; i <= dt.Rows.Count - 1; i++)
+                for (int i = dt.Rows.Count - 1; i >= 0; i--)
                 {
                     if (dt.Rows[i]["pallet_id"].ToString() == temp_pallet_id)
                     {
@@ -212,7 +212,7 @@ namespace LanreBex
             {
                 if (await DisplayAlert("Warning!", "Confirm if do you want to remove the pallet:" + temp_pallet_id.ToString(), "Yes","No"))
                 {
-                    for (int i = 0; i <= dt.Rows.Count - 1; i++)
+                    for (int i = dt.Rows.Count - 1; i >= 0; i--)
                     {
                         if (dt.Rows[i]["pallet_id"].ToString() == temp_pallet_id)
                         {

@@ -164,7 +164,7 @@ namespace LanreBex
                         qty_pallets_total = qty_pallets_total + 1;
                     }
 
-                    double sum = 0;
+                    weight_total = 0;
                     var listPalletsDetails = await App.SQLiteDB.GetListPalletsDetailsOnInventoryAsync(inv_temp.token.ToString());
                     foreach (var item in listPalletsDetails)
                     {
@@ -181,15 +181,15 @@ namespace LanreBex
                         row["brand"] = item.brand;
                         row["weight"] = item.weight;
                         dt.Rows.Add(row);
-                        // Boxes and weight are added up for each product line. For example, lines
-                        // of 40 boxes at 800 and 20 boxes at 400 give B(60) and 1200lbs.
+                        // Boxes and weight are added up for each product line, the weight as box
+                        // weight times boxes. For example, lines of 40 boxes at 20 and 20 boxes at 10
+                        // give B(60) and 1,000lbs.
                         qty_boxes_total = qty_boxes_total + item.qty_boxes;
-                        sum = sum + item.weight;
+                        weight_total += item.weight * item.qty_boxes;
                     }
                     lblQtyPalletsCount.Text = "P(" + qty_pallets_total.ToString() + ")";
                     lblQtyBoxesCount.Text = "B(" + qty_boxes_total.ToString() + ")";
-                    // The weight label is rebuilt from the local sum, not from weight_total.
-                    lblWeightTotal.Text = sum.ToString() + "lbs";
+                    lblWeightTotal.Text = weight_total.ToString("N0") + "lbs";
 
                     await DisplayAlert("Testing", "Inventario cargado: " + inventory_description, "Ok");
 

@@ -95,9 +95,10 @@ namespace LanreBex.Tests
 
             string counted = Run(phone, "tap btnCountInventory", "type txtInventoryDescription " + name, "tap btnSaveInventoryDescription",
                 "type txtInputData " + label1, "leave", "show", "type cvwDataProduct#0 25", "tap btnConfirmPallet",
-                "type txtInputData " + label1, "leave", "type txtInputData " + label2, "leave", "tap btnConfirmPallet", "show");
+                "type txtInputData " + label1, "leave", "type txtInputData " + label2, "leave", "tap btnConfirmPallet", "show",
+                "tap btnActionInputData", "type txtInputData " + label1, "leave", "type cvwDataProduct#0 10", "tap btnConfirmPallet", "show");
             string resumed = Run(phone, "tap btnCountInventory", "Yes", "show",
-                "tap btnActionInputData", "tap btnActionInputData", "type txtInputData " + label2, "leave", "tap btnConfirmPallet", "Yes", "show",
+                "tap btnActionInputData", "tap btnActionInputData", "type txtInputData " + label1, "leave", "tap btnConfirmPallet", "Yes", "show",
                 "tap btnSaveInventory", "Yes");
 
             Assert.Contains("ALERT Information: New inventory created [Ok]", counted);
@@ -105,13 +106,14 @@ namespace LanreBex.Tests
             Assert.Contains("ALERT Warning!: Current Pallet ID Was added, please check your Labels [Ok]", counted);
             Assert.Contains("lblQtyPalletsCount [Label]: P(2)\nlblQtyBoxesCount [Label]: B(95)\nlblWeightTotal [Label]: 930lbs", counted);
             Assert.Contains("lblPallet1 [Label]: " + second + "\nlblPallet2 [Label]: " + first, counted);
+            Assert.Contains("lblQtyPalletsCount [Label]: P(2)\nlblQtyBoxesCount [Label]: B(65)\nlblWeightTotal [Label]: 570lbs", counted);
             Assert.Contains("ALERT Warning!: You have a previously data inventory saved, do you want to continue?", resumed);
-            Assert.Contains("txtInventoryDescription [Entry, disabled]: " + name + "\nbtnSaveInventoryDescription [Button, disabled]: \\uE804\nlblQtyPalletsCount [Label]: P(2)\nlblQtyBoxesCount [Label]: B(95)", resumed);
-            Assert.Contains("ALERT Warning!: Confirm if do you want to remove the pallet:" + second, resumed);
-            Assert.Contains("lblQtyBoxesCount [Label]: B(65)", resumed);
+            Assert.Contains("txtInventoryDescription [Entry, disabled]: " + name + "\nbtnSaveInventoryDescription [Button, disabled]: \\uE804\nlblQtyPalletsCount [Label]: P(2)\nlblQtyBoxesCount [Label]: B(65)\nlblWeightTotal [Label]: 570lbs", resumed);
+            Assert.Contains("ALERT Warning!: Confirm if do you want to remove the pallet:" + first, resumed);
+            Assert.Contains("lblQtyBoxesCount [Label]: B(30)\nlblWeightTotal [Label]: 300lbs", resumed);
             Assert.Contains("ALERT Success: Data loaded correctly. [Ok]", resumed);
-            Assert.Equal("2 65", Value("SELECT CONCAT(total_pallets, ' ', total_boxes) FROM bbapp_real_inventory WHERE description = @p0", name));
-            Assert.Equal("25 40", Value("SELECT GROUP_CONCAT(d.quantity_boxes ORDER BY d.id SEPARATOR ' ') FROM bbapp_real_inventory_details d JOIN bbapp_real_inventory r ON r.token = d.token WHERE r.description = @p0", name));
+            Assert.Equal("30 300", Value("SELECT CONCAT(total_boxes, ' ', total_weight) FROM bbapp_real_inventory WHERE description = @p0", name));
+            Assert.Equal("30", Value("SELECT GROUP_CONCAT(d.quantity_boxes ORDER BY d.id SEPARATOR ' ') FROM bbapp_real_inventory_details d JOIN bbapp_real_inventory r ON r.token = d.token WHERE r.description = @p0", name));
         }
 
         [Fact]
