@@ -64,7 +64,8 @@ namespace LanreBexHost
         }
 
         /// <summary>
-        /// Puts a page on the screen; a NavigationPage shows its current page and each page pushed.
+        /// Puts a page on the screen; a NavigationPage shows its current page, each page pushed, and
+        /// its first page again when the app goes back to it.
         /// </summary>
         static void Show(Page next)
         {
@@ -72,6 +73,7 @@ namespace LanreBexHost
             {
                 nav.IsPlatformEnabled = true;
                 nav.Pushed += (sender, e) => Show(e.Page);
+                nav.PoppedToRoot += (sender, e) => Show(nav.CurrentPage);
                 next = nav.CurrentPage;
             }
             page?.SendDisappearing();
@@ -260,6 +262,13 @@ namespace LanreBexHost
             {
                 Leave();
             }
+            else if (words[0] == "wake")
+            {
+                // The screen goes off and on again: Android sends the page Disappearing and
+                // Appearing once more.
+                page.SendDisappearing();
+                page.SendAppearing();
+            }
             else if (target == null || !Shown(target))
             {
                 Console.WriteLine("ERROR: no enabled control named " + (words.Length > 1 ? words[1] : "") + " on screen");
@@ -277,6 +286,13 @@ namespace LanreBexHost
                 foreach (char c in words.Length > 2 ? words[2] : "")
                 {
                     entry.Text = (entry.Text ?? "") + c;
+                }
+            }
+            else if (words[0] == "erase" && target is Entry field && field.Focus())
+            {
+                for (int n = words.Length > 2 ? int.Parse(words[2]) : 1; n > 0 && !string.IsNullOrEmpty(field.Text); n--)
+                {
+                    field.Text = field.Text.Substring(0, field.Text.Length - 1);
                 }
             }
             else if (words[0] == "toggle" && target is Switch sw)
