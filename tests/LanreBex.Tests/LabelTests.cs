@@ -25,12 +25,15 @@ namespace LanreBex.Tests
         }
 
         [Fact]
-        public void A_zero_count_is_kept_and_a_label_without_products_is_refused()
+        public void A_zero_or_empty_count_is_kept_and_a_label_without_products_is_refused()
         {
             csFunctions label = new csFunctions();
 
             label.data_processing("ip:P2000001|qp:0{p}l:L100,qb:1");
 
+            Assert.Equal(0, label.getQtyProductsOnPallet());
+            label.data_processing("ip:P2000002|qp:{p}l:L100,qb:1");
+            Assert.Equal("P2000002", label.getPalletID());
             Assert.Equal(0, label.getQtyProductsOnPallet());
             Assert.Throws<IndexOutOfRangeException>(() => label.data_processing("ip:P2000001|qp:1"));
         }

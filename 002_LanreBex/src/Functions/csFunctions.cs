@@ -17,7 +17,7 @@ namespace LanreBex
         {
             string[] split1 = { "{p}" };
             // Header form is "ip:<pallet>|qp:<count>"; removing these markers leaves the pallet id
-            // at index 0 and the product count at index 1.
+            // at index 0 and the product count at index 1, which is missing when the count is empty.
             string[] split2 = { "ip:", "|qp:", "{p}" };
             string[] split3 = { "|" };
             string[] data_split = str.Split(split1, StringSplitOptions.RemoveEmptyEntries);
@@ -25,7 +25,7 @@ namespace LanreBex
             string body1 = data_split[1];
             string[] header_split = header1.Split(split2, StringSplitOptions.RemoveEmptyEntries);
             pallet_id_ = header_split[0];
-            string qty_products = header_split[1];
+            string qty_products = header_split.Length > 1 ? header_split[1] : "";
 
             DataTable dtout = new DataTable();
             dtout.Columns.Add("pallet_id", typeof(string));
@@ -63,15 +63,14 @@ namespace LanreBex
 
                 foreach(string bodyyy1 in split_b2_r)
                 {
-                    // Keys are matched against every piece of the pair, so a value that happens to
-                    // equal a key also reads the next piece, and a key at the end of the pair
-                    // throws on the index past the end.
+                    // Only the first piece of the pair is matched as a key, so a value that happens
+                    // to equal a key is not read as one.
                     String[] x12 = bodyyy1.Split(':');
                     int p = 0;
 
                     foreach(string xx in x12)
                     {
-                        switch (xx)
+                        switch (p == 0 ? xx : null)
                         {
                             case "l":
                                 dr["lot"] = x12[p + 1];
