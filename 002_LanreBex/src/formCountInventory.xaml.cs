@@ -41,7 +41,7 @@ namespace LanreBex
         {
             btnCreate.IsEnabled = true;
             String xpallet = txtpallet.Text;
-            int num_carcters = xpallet.Length;
+            int num_carcters = xpallet == null ? 0 : xpallet.Length;
             if (txtpallet.Text != "")
             {
                 csEntityInventory cs = new csEntityInventory();
@@ -100,20 +100,20 @@ namespace LanreBex
             if (Convert.ToInt32(dt.Rows.Count) > 0)
             {
                 csEntityInventory cs = new csEntityInventory();
-                id_real_inventory = cs.setRealInventory(txtdescription.Text, reference, token);
-                lblProgress.IsVisible = true;
-                query = null;
-                foreach (DataRow row in dt.Rows)
-                {
-                    xid_pallets = row["id_pallet"].ToString();
-                    token = row["token"].ToString();
-                    xqty_boxes = row["qty_boxes"].ToString();
-                    query = query + "INSERT bbapp_real_inventory_details (id_pallet,token,quantity_boxes,id_real_inventory,parent_reference) VALUES ('" + escapeSql(xid_pallets) + "','" + escapeSql(token) + "','" + escapeSql(xqty_boxes) + "','" + escapeSql(id_real_inventory) + "','" + escapeSql(reference) + "'); ";
-                    xprogress_count = xprogress_count + xprogress_percent;
-                    lblProgress.Text = xprogress_count.ToString("0.0") + "%";
-                }
                 try
                 {
+                    id_real_inventory = cs.setRealInventory(txtdescription.Text, reference, token);
+                    lblProgress.IsVisible = true;
+                    query = null;
+                    foreach (DataRow row in dt.Rows)
+                    {
+                        xid_pallets = row["id_pallet"].ToString();
+                        token = row["token"].ToString();
+                        xqty_boxes = row["qty_boxes"].ToString();
+                        query = query + "INSERT bbapp_real_inventory_details (id_pallet,token,quantity_boxes,id_real_inventory,parent_reference) VALUES ('" + escapeSql(xid_pallets) + "','" + escapeSql(token) + "','" + escapeSql(xqty_boxes) + "','" + escapeSql(id_real_inventory) + "','" + escapeSql(reference) + "'); ";
+                        xprogress_count = xprogress_count + xprogress_percent;
+                        lblProgress.Text = xprogress_count.ToString("0.0") + "%";
+                    }
                     cs.setRealInventoryDetails(query);
                     lblProgress.Text = "100.0%";
                     txtpallet.IsEnabled = false;

@@ -6,6 +6,7 @@ using System;
 using MySqlConnector;
 
 using System.Data;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace LanreBex
@@ -27,7 +28,7 @@ namespace LanreBex
                     row["pallet_id"] = i.pallet_id;
                     row["lot"] = i.lot;
                     row["size"] = i.size;
-                    row["quality"] = i.size;
+                    row["quality"] = i.quality;
                     row["qty_boxes"] = i.qty;
                     row["product"] = i.description;
                     row["brand"] = i.brand;
@@ -69,7 +70,7 @@ namespace LanreBex
 
                 prow = dtPallets.NewRow();
                 prow["pallet_id"] = temp_pallet_id;
-                prow["qty_boxes"] = qty_boxes_total;
+                prow["qty_boxes"] = qty;
                 prow["qty_products"] = qty_productOnPallet;
                 prow["token"] = token;
                 prow["action"] = action;
@@ -79,7 +80,7 @@ namespace LanreBex
                 {
                     Token = token,
                     Palletid = temp_pallet_id,
-                    Qty_boxes = qty_boxes_total,
+                    Qty_boxes = qty,
                     Qty_products = qty_productOnPallet,
                     Status = true,
 
@@ -140,7 +141,7 @@ namespace LanreBex
                         row["pallet_id"] = p.pallet_id;
                         row["lot"] = p.lot;
                         row["size"] = p.size;
-                        row["quality"] = p.size;
+                        row["quality"] = p.quality;
                         row["qty_boxes"] = p.qty;
                         row["product"] = p.description;
                         row["brand"] = p.brand;
@@ -184,7 +185,7 @@ namespace LanreBex
 
                 prow = dtPallets.NewRow();
                 prow["pallet_id"] = temp_pallet_id;
-                prow["qty_boxes"] = qty_temp;
+                prow["qty_boxes"] = qty;
                 prow["qty_products"] = qty_productOnPallet;
                 prow["token"] = token;
                 prow["action"] = action;
@@ -192,8 +193,10 @@ namespace LanreBex
 
                 Pallets pa = new Pallets()
                 {
+                    Id = (await App.SQLiteDB.GetListPalletsOnInventoryByPalletIDAsync(temp_pallet_id, true)).FirstOrDefault()?.Id ?? 0,
+                    Token = token,
                     Palletid = temp_pallet_id,
-                    Qty_boxes = qty_temp,
+                    Qty_boxes = qty,
                     Qty_products = qty_productOnPallet,
                     Status = true,
 
@@ -254,6 +257,7 @@ namespace LanreBex
                             //Update Pallet
                             Pallets pa = new Pallets()
                             {
+                                Id = (await App.SQLiteDB.GetListPalletsOnInventoryByPalletIDAsync(temp_pallet_id, true)).FirstOrDefault()?.Id ?? 0,
                                 Palletid = temp_pallet_id,
                                 Qty_boxes = qty_temp,
                                 Qty_products = qty_productOnPallet,
@@ -272,6 +276,7 @@ namespace LanreBex
 
                             qty_boxes_total -= qty_temp;
                             weight_total -= weight_temp;
+                            qty_pallets_total--;
                   
                 }
 
@@ -318,7 +323,7 @@ namespace LanreBex
 
             string last_pallet_id = null;
 
-            double im = (Convert.ToDouble(dt.Rows.Count) / 100);
+            double im = (100 / Convert.ToDouble(dt.Rows.Count));
             double por = 0;
 
             if (Convert.ToInt32(dt.Rows.Count) > 0)
@@ -379,7 +384,7 @@ namespace LanreBex
         private void btnSaveInventoryDescription_Clicked(object sender, EventArgs e)
         {
             
-            if (txtInventoryDescription.Text != "")
+            if (!string.IsNullOrEmpty(txtInventoryDescription.Text))
             {
 
                 inventory_description = txtInventoryDescription.Text;
@@ -443,7 +448,7 @@ namespace LanreBex
             bool action = await DisplayAlert("Warning!", "Do you want return to the main menu?", "Yes", "No");
             if (action)
             {
-                await Navigation.PushAsync(new MainPage());
+                await Navigation.PopToRootAsync();
             }
         }
 

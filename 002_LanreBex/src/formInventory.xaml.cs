@@ -43,30 +43,36 @@ namespace LanreBex
             btnSaveInventory.IsEnabled = false;
             btnCancelPallet.IsVisible = false;
             action = "Scan";
+            // The page appears again each time the screen comes back on; it starts in Scan mode
+            // then too.
+            btnActionInputData.Text = "";
             set_actions();
 
             csFunctions visual = new csFunctions();
             token = visual.getTokenString();
 
-            dt.Columns.Add("pallet_id");
-            dt.Columns.Add("token");
-            dt.Columns.Add("item");
-            dt.Columns.Add("product");
-            dt.Columns.Add("lot");
-            dt.Columns.Add("size");
-            dt.Columns.Add("quality");
-            dt.Columns.Add("id_product");
-            dt.Columns.Add("qty_boxes");
-            dt.Columns.Add("packing");
-            dt.Columns.Add("brand");
-            dt.Columns.Add("weight");
+            if (dt.Columns.Count == 0)
+            {
+                dt.Columns.Add("pallet_id");
+                dt.Columns.Add("token");
+                dt.Columns.Add("item");
+                dt.Columns.Add("product");
+                dt.Columns.Add("lot");
+                dt.Columns.Add("size");
+                dt.Columns.Add("quality");
+                dt.Columns.Add("id_product");
+                dt.Columns.Add("qty_boxes");
+                dt.Columns.Add("packing");
+                dt.Columns.Add("brand");
+                dt.Columns.Add("weight");
 
 
-            dtPallets.Columns.Add("pallet_id");
-            dtPallets.Columns.Add("qty_products");
-            dtPallets.Columns.Add("qty_boxes");
-            dtPallets.Columns.Add("token");
-            dtPallets.Columns.Add("action");
+                dtPallets.Columns.Add("pallet_id");
+                dtPallets.Columns.Add("qty_products");
+                dtPallets.Columns.Add("qty_boxes");
+                dtPallets.Columns.Add("token");
+                dtPallets.Columns.Add("action");
+            }
 
             look_for_previously_inventory();
 
@@ -144,6 +150,11 @@ namespace LanreBex
                     btnSaveInventory.IsEnabled = false;
                     txtInventoryDescription.IsEnabled = false;
                     btnSaveInventoryDescription.IsEnabled = false;
+
+                    // The page appears again each time the screen comes back on, so what it already
+                    // holds is replaced by the stored count.
+                    dt.Rows.Clear();
+                    dtPallets.Rows.Clear();
 
                     // Pallet rows and detail rows are both looked up by the stored token, not by
                     // the id, so the token must be restored before this point.
@@ -493,8 +504,8 @@ namespace LanreBex
             }
             else
             {
-                // OnAppearing sets action to "Scan" and then calls this method, so the mode it
-                // ends up in depends on what the button shows at that moment.
+                // OnAppearing clears the button text and then calls this method, so each time the
+                // page appears it starts in Scan mode.
                 action = "Scan";
                 lblIconInputDataScan.IsVisible = true;
                 lblIconInputDataDelete.IsVisible = false;
@@ -673,7 +684,7 @@ namespace LanreBex
         void OnCollectionViewSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
-            var currentSelection = e.CurrentSelection[0] as palletlistp;
+            var currentSelection = e.CurrentSelection.Count > 0 ? e.CurrentSelection[0] as palletlistp : null;
         }
 
         #endregion "Pallet List if Grid"

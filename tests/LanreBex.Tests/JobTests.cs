@@ -1,4 +1,7 @@
 using System.IO;
+using System.Linq;
+using LanreBex.Model;
+using SQLite;
 using Xunit;
 using static LanreBex.Tests.Host;
 
@@ -97,9 +100,14 @@ namespace LanreBex.Tests
                 "type txtInputData " + label1, "leave", "show", "type cvwDataProduct#0 25", "tap btnConfirmPallet",
                 "type txtInputData " + label1, "leave", "type txtInputData " + label2, "leave", "tap btnConfirmPallet", "show",
                 "tap btnActionInputData", "type txtInputData " + label1, "leave", "type cvwDataProduct#0 10", "tap btnConfirmPallet", "show");
+            string stored;
+            using (SQLiteConnection db = new SQLiteConnection(Path.Combine(phone, "Documents", "LanreBex.db3")))
+            {
+                stored = string.Join(" ", db.Table<Pallets>().Where(p => p.Status).ToList().Select(p => p.Palletid + ":" + p.Qty_boxes));
+            }
             string resumed = Run(phone, "tap btnCountInventory", "Yes", "show",
                 "tap btnActionInputData", "tap btnActionInputData", "type txtInputData " + label1, "leave", "tap btnConfirmPallet", "Yes", "show",
-                "tap btnSaveInventory", "Yes");
+                "wake", "Yes", "type txtInputData " + label2, "leave", "tap btnSaveInventory", "Yes");
 
             Assert.Contains("ALERT Information: New inventory created [Ok]", counted);
             Assert.Contains("cvwDataProduct [CollectionView, disabled]: 2 rows\n  #0: L101 | Raspberries|Med|12oz|Acme|Std | 20\n  #1: L100 | Blueberries|Jumbo|6oz|Acme|Premium | 40", counted);
@@ -107,12 +115,14 @@ namespace LanreBex.Tests
             Assert.Contains("lblQtyPalletsCount [Label]: P(2)\nlblQtyBoxesCount [Label]: B(95)\nlblWeightTotal [Label]: 930lbs", counted);
             Assert.Contains("lblPallet1 [Label]: " + second + "\nlblPallet2 [Label]: " + first, counted);
             Assert.Contains("lblQtyPalletsCount [Label]: P(2)\nlblQtyBoxesCount [Label]: B(65)\nlblWeightTotal [Label]: 570lbs", counted);
+            Assert.Equal(first + ":35 " + second + ":30", stored);
             Assert.Contains("ALERT Warning!: You have a previously data inventory saved, do you want to continue?", resumed);
             Assert.Contains("txtInventoryDescription [Entry, disabled]: " + name + "\nbtnSaveInventoryDescription [Button, disabled]: \\uE804\nlblQtyPalletsCount [Label]: P(2)\nlblQtyBoxesCount [Label]: B(65)\nlblWeightTotal [Label]: 570lbs", resumed);
             Assert.Contains("ALERT Warning!: Confirm if do you want to remove the pallet:" + first, resumed);
-            Assert.Contains("lblQtyBoxesCount [Label]: B(30)\nlblWeightTotal [Label]: 300lbs", resumed);
+            Assert.Contains("lblQtyPalletsCount [Label]: P(1)\nlblQtyBoxesCount [Label]: B(30)\nlblWeightTotal [Label]: 300lbs", resumed);
+            Assert.Contains("> leave\nALERT Warning!: Current Pallet ID Was added, please check your Labels [Ok]", resumed);
             Assert.Contains("ALERT Success: Data loaded correctly. [Ok]", resumed);
-            Assert.Equal("30 300", Value("SELECT CONCAT(total_boxes, ' ', total_weight) FROM bbapp_real_inventory WHERE description = @p0", name));
+            Assert.Equal("1 30 300", Value("SELECT CONCAT(total_pallets, ' ', total_boxes, ' ', total_weight) FROM bbapp_real_inventory WHERE description = @p0", name));
             Assert.Equal("30", Value("SELECT GROUP_CONCAT(d.quantity_boxes ORDER BY d.id SEPARATOR ' ') FROM bbapp_real_inventory_details d JOIN bbapp_real_inventory r ON r.token = d.token WHERE r.description = @p0", name));
         }
 
