@@ -54,11 +54,17 @@ namespace LanreBex
             }
             else
             {
-                dtPallets.Columns.Add("pallet_id");
-                dtPallets.Columns.Add("lot");
-                dtPallets.Columns.Add("qty_boxes");
-                dtPallets.Columns.Add("location");
+                if (dtPallets.Columns.Count == 0)
+                {
+                    dtPallets.Columns.Add("pallet_id");
+                    dtPallets.Columns.Add("lot");
+                    dtPallets.Columns.Add("qty_boxes");
+                    dtPallets.Columns.Add("location");
+                }
 
+                // The page appears again each time the screen comes back on; it starts in Scan
+                // mode then too.
+                btnActionInputData.Text = "";
                 set_actions();
 
                 txtpallet.Focus();
@@ -185,10 +191,10 @@ namespace LanreBex
 
                     csEntityLocations objloc = new csEntityLocations();
 
-                    loc = objloc.getLocation(data);
+                    string location = objloc.getLocation(data);
 
 
-                    if (loc != null)
+                    if (location != null)
                     {
                         // Holds what currently occupies the location, or null when it is free. The
                         // Clear branch and the Scan branch both rely on this.
@@ -200,7 +206,7 @@ namespace LanreBex
                         if (action == "Clear")
                         {
                             csEntityInventory objinventory2 = new csEntityInventory();
-                            objinventory2.setFreeLocationFromInventory(loc);
+                            objinventory2.setFreeLocationFromInventory(location);
 
                             txtpallet.Text = "";
                             if(occupedwith != null)
@@ -222,6 +228,7 @@ namespace LanreBex
                                 lblRackScanned.Text = "Rack:" + data.Substring(2, count - 2);
 
                                 location_data = data;
+                                loc = location;
                                 txtpallet.Text = "";
                                 ctrl_rack = true;
                             }
@@ -402,7 +409,9 @@ namespace LanreBex
                 if (answer)
                 {
                     // Resumed rows go into dtPallets, so later scans of the same pallet replace
-                    // them.
+                    // them. The page appears again each time the screen comes back on, so the rows
+                    // it already holds are replaced.
+                    dtPallets.Rows.Clear();
                     foreach (Rackpallet p in racks)
                     {
                         prow = dtPallets.NewRow();
@@ -414,6 +423,8 @@ namespace LanreBex
 
                         dtPallets.Rows.Add(prow);
                     }
+                    dgPallets = new List<rpalletlist>();
+                    ReversePopulateProductsOnPallet(dtPallets);
                 }
                 else
                 {
@@ -473,7 +484,7 @@ namespace LanreBex
         }
 
         /// <summary>
-        /// Asks for confirmation, then pushes a new main page onto the navigation stack.
+        /// Asks for confirmation, then goes back to the main menu.
         /// </summary>
         public async Task Volver()
         {
@@ -481,7 +492,7 @@ namespace LanreBex
 
             if (answer)
             {
-                await Navigation.PushAsync(new MainPage());
+                await Navigation.PopToRootAsync();
             }
         }
 

@@ -60,12 +60,15 @@ namespace LanreBex
             base.OnAppearing();
 
             action = "scan";
+            // The page appears again each time the screen comes back on; it starts in Scan mode
+            // then too.
+            btnActionInputData.Text = "";
             set_actions();
 
             txtPickTicket.Focus();
             txtInputData.Placeholder = "PalletID";
-            txtInputData.IsEnabled = false;
-            if (dtShipping.Rows.Count == 0)
+            txtInputData.IsEnabled = temp_answer;
+            if (dtShipping.Columns.Count == 0)
             {
                 dtShipping.Columns.Add("id_pallet");
                 dtShipping.Columns.Add("id_shipping_request");
@@ -142,6 +145,7 @@ namespace LanreBex
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
+                            exists = false;
                             foreach (DataRow drd in dtRequestDetails.Rows)
                             {
                                 if (drd["product_key"].ToString() == dr["product_key"].ToString())
@@ -217,12 +221,12 @@ namespace LanreBex
                         {
                             door = db.getDoorAssigned(item["door_id"].ToString());
                             lblptDoor.Text = door;
+                            lblptDoor.TextColor = Color.Black;
                         }
                         catch
                         {
                             lblptDoor.TextColor = Color.Red;
                             lblptDoor.Text = "Door unassigned";
-                            lblptDoor.TextColor = Color.Black;
                         }
                         lblptNumber.Text = item["id"].ToString();
                         lblptPickupNum.Text = item["customer_request"].ToString();
@@ -267,7 +271,7 @@ namespace LanreBex
         {
             var answer = await DisplayAlert("Warning!", "Do you want return to the main menu?", "Yes", "No");
             if (answer)
-                await Navigation.PushAsync(new MainPage());
+                await Navigation.PopToRootAsync();
 
         }
 
@@ -304,6 +308,7 @@ namespace LanreBex
                                         door_id = int.Parse(item["d_id"].ToString());
                                         door_name = item["d_name"].ToString();
                                         id_shipping_request = int.Parse(item["id"].ToString());
+                                        id_request = item["id"].ToString();
                                     }
 
                                     var answer_pt = await DisplayAlert("Confirmation", "Do you want load for:\nPick ticket: "
@@ -315,6 +320,7 @@ namespace LanreBex
                                         txtPickTicket.IsEnabled = false;
                                         txtPickTicket.IsVisible = false;
                                         lblPickticketInfo.Text = "PT: " + pick_ticket_number + "|PO: " + customer_po + "|Door: " + door_name + "|" + customer;
+                                        lblPickticketInfo.IsVisible = true;
                                         txtInputData.IsEnabled = true;
                                         txtInputData.Focus();
                                     }
@@ -418,7 +424,7 @@ namespace LanreBex
                 readDataFromInput = txtInputData.Text;
                 sizeReadInput = readDataFromInput.Length;
 
-                if (readDataFromInput.Substring(0, 2) != "r:" && readDataFromInput.Substring(0, 2) != "d:")
+                if (!readDataFromInput.StartsWith("r:") && !readDataFromInput.StartsWith("d:"))
                 {
                     if (sizeReadInput >= 8 && sizeReadInput < 10)
                     {
@@ -523,7 +529,15 @@ namespace LanreBex
                     string query = "INSERT INTO bbapp_shipping (id_pallet,id_shipping_request, id_location, name_location, device) VALUES ('" + sqlText(pallet_id) + "','" + id_shipping_request.ToString() + "','" + id_location.ToString() + "','" + sqlText(loc) + "','" + device + "');";
 
                     csEntityShipping db = new csEntityShipping();
-                    db.setShipping(query);
+                    try
+                    {
+                        db.setShipping(query);
+                    }
+                    catch (Exception ex)
+                    {
+                        await DisplayAlert("Error502", ex.Message, "Ok");
+                        return;
+                    }
 
                     ctrl_pallet = false;
                     ctrl_rack = false;
@@ -622,7 +636,10 @@ namespace LanreBex
                     csEntityShipping db = new csEntityShipping();
                     db.UpdateStatusShipping(id_shipping_request);
                     btnSaveShipping.IsEnabled = false;
+                    temp_answer = false;
                     txtPickTicket.IsEnabled = true;
+                    txtPickTicket.IsVisible = true;
+                    txtPickTicket.Text = "";
                     txtInputData.IsEnabled = false;
                     lblPickticketInfo.Text = "";
                     lblPickticketInfo.IsVisible = false;

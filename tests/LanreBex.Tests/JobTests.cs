@@ -159,11 +159,13 @@ namespace LanreBex.Tests
             Sql("UPDATE bbapp_inventory SET id_location = @p0 WHERE id_pallet = @p1", takenRack, other);
             string shown = new csFunctions().GetPatronDeUbicacion(Value("SELECT location_pattern FROM bbapp_company ORDER BY id LIMIT 1"), free);
 
-            string output = Run(phone, "tap btnRackPallet", "type txtpallet " + free, "leave", "type txtpallet " + pallet, "leave", "show", "type txtpallet " + taken, "leave");
+            string output = Run(phone, "tap btnRackPallet", "type txtpallet " + free, "leave", "type txtpallet " + taken, "leave", "type txtpallet " + pallet, "leave",
+                "wake", "Yes", "show");
             string again = Run(phone, "tap btnRackPallet", "Yes");
 
             Assert.Contains("cvwDataProduct [CollectionView, disabled]: 1 rows\n  #0: " + pallet + " | L100 | " + shown + " | 80", output);
             Assert.Contains("lblQtyPallets [Label]: Pallets: 1\nlblQtyBoxes [Label]: Boxes: 80", output);
+            Assert.Contains("btnActionInputData [Button]: Scan", output);
             Assert.Equal(rack, Value("SELECT id_location FROM bbapp_inventory WHERE id_pallet = @p0", pallet));
             Assert.Contains("ALERT Warning: Location " + taken + " is occuped by " + other + " [Ok]", output);
             Assert.Contains("ALERT Warning!: You have a previously data saved, do you want to continue? [Yes/No]", again);
@@ -176,12 +178,15 @@ namespace LanreBex.Tests
             string customer = Sql("INSERT INTO bbapp_customers (nombre) VALUES ('Fresh Foods')");
             string door = Sql("INSERT INTO bbapp_doors (name) VALUES ('Door 3')");
             string request = Sql("INSERT INTO bbapp_shipping_request (sales_order_num, id_customer, customer_po, door_id) VALUES (@p0, @p1, 'PO-9', @p2)", ticket, customer, door);
+            string next = "PT" + Number(7);
+            Sql("INSERT INTO bbapp_shipping_request (sales_order_num, id_customer, customer_po, door_id) VALUES (@p0, @p1, 'PO-10', @p2)", next, customer, door);
             string pallet = Pallet("L100", ("BB6", "Blueberries 6oz", 40));
             string rack = "r:" + Number(7);
             string rackId = Sql("INSERT INTO bbapp_locations (code) VALUES (@p0)", rack);
 
-            string output = Run(NewPhone(), "tap btnShipping", "type txtPickTicket NOTICKET", "leave", "type txtPickTicket " + ticket, "leave", "Yes",
-                "type txtInputData " + pallet, "leave", "type txtInputData " + rack, "leave", "type txtInputData d:" + door, "leave", "show", "tap btnSaveShipping", "Yes");
+            string output = Run(NewPhone(), "tap btnShipping", "type txtPickTicket NOTICKET", "leave", "type txtPickTicket " + ticket, "leave", "Yes", "type txtInputData x", "leave", "wake",
+                "type txtInputData " + pallet, "leave", "type txtInputData " + rack, "leave", "type txtInputData d:" + door, "leave", "show", "tap btnSaveShipping", "Yes",
+                "type txtPickTicket " + next, "leave", "No");
 
             Assert.Contains("ALERT Warning: Pickticket not exists, please verify. [Ok]", output);
             Assert.Contains("ALERT Confirmation: Do you want load for:\\nPick ticket: " + ticket + "\\nCustomer: Fresh Foods\\nPO: PO-9\\nDoor: Door 3 [Yes/No]", output);
@@ -189,6 +194,7 @@ namespace LanreBex.Tests
             Assert.Contains("cvwDataProduct [CollectionView, disabled]: 1 rows\n  #0: " + pallet + " | L100 | Blueberries 6oz | 40", output);
             Assert.Equal(pallet + " " + rackId, Value("SELECT CONCAT(id_pallet, ' ', name_location) FROM bbapp_shipping WHERE id_shipping_request = @p0", request));
             Assert.Equal("1", Value("SELECT status FROM bbapp_shipping_request WHERE id = @p0", request));
+            Assert.Contains("ALERT Confirmation: Do you want load for:\\nPick ticket: " + next + "\\nCustomer: Fresh Foods\\nPO: PO-10", output);
         }
     }
 }
