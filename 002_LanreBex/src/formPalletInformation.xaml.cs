@@ -46,15 +46,15 @@ namespace LanreBex
             {
                 try
                 {
-                    // Reset before reading rows, so a pallet with no rows leaves the button in
-                    // hold mode.
-                    onhold = 0;
                     DataTable dt = new DataTable();
                     csEntityInventory objInventory = new csEntityInventory();
                     dt = objInventory.getPalletDetails(palletid);
                     
                     if (dt != null)
                     {
+                        // Reset only for a pallet that is found, so an unknown one leaves the pallet
+                        // shown and its button as they were.
+                        onhold = 0;
                         lblStock.Text = "";
                         lblProduct.Text = "";
                         lblInboundDate.Text = "";
@@ -74,7 +74,7 @@ namespace LanreBex
                                     lblProduct.Text = lblProduct.Text + dr["descripcion"].ToString() + " " + objInventory.getProductSize(dr["id_size"].ToString()) + " " + objInventory.getProductQuality(dr["id_quality"].ToString());
                                     lblInboundDate.Text = lblInboundDate.Text + (objInventory.getReceivingDate(dr["id_receiving"].ToString()));
                                     lblAgin.Text = lblAgin.Text + objInventory.getProductAgin(dr["id_receiving"].ToString()) + " Days";
-                                    lblLot.Text = dr["lot"].ToString() + " - " + objInventory.getCustomerLot(dr["lot"].ToString()).ToString();
+                                    lblLot.Text = lblLot.Text + dr["lot"].ToString() + " - " + objInventory.getCustomerLot(dr["lot"].ToString()).ToString();
                                     lblCostumer.Text = objInventory.getPalletCostumerName(dr["id_customer"].ToString());
                                     txtOnHoldDescription.Text = dr["onhold_description"].ToString();
                                     // The hold status is read from every row, so the last row
@@ -220,9 +220,7 @@ namespace LanreBex
 
             if (response)
             {
-                // A new MainPage is pushed on top of this page rather than popping back to an
-                // earlier one.
-                await Navigation.PushAsync(new MainPage());
+                await Navigation.PopToRootAsync();
             }
 
         }

@@ -197,13 +197,13 @@ namespace LanreBex
             try
             {
                 production.setDataProduction(sql);
+                lblProgress.Text = "100.0%";
             }
             catch (Exception ex)
             {
                 DisplayAlert("Error", ex.Message, "OK");
                 btnSave.IsEnabled = true;
             }
-            lblProgress.Text = "100.0%";
 
         }
 

@@ -11,7 +11,7 @@ namespace LanreBex
         /// <summary>
         /// Use to restore uuid value if it's over 17 characters.
         /// </summary>
-        public string uuid_bkup;
+        public string uuid_bkup = "";
         #endregion
 
         #region *** CONSTRUCTOR ***
@@ -34,8 +34,9 @@ namespace LanreBex
 
                 // Dashes go in after the 5th and 11th characters, giving a 5-5-5 layout, e.g.
                 // ABCDE-FGHIJ-KLMNO. Setting Text raises this event again with length 6 or 12,
-                // which matches no case, so no second dash is added.
-                switch (pos)
+                // which matches no case, so no second dash is added. Erasing back to 5 or 11
+                // characters adds none, so a dash can be erased.
+                switch (e.OldTextValue != null && e.OldTextValue.Length > pos ? 0 : pos)
                 {
                     case 5:
                         uuid_tmp += "-";

@@ -18,10 +18,12 @@ namespace LanreBex.Tests
         {
             string phone = NewPhone(registered: false);
 
-            string output = Run(phone, "tap btnSaveUUID", "type txtUUID abc", "tap btnSaveUUID", "type txtUUID abcdefghijklmno", "show", "tap btnSaveUUID");
+            string output = Run(phone, "tap btnSaveUUID", "type txtUUID abc", "tap btnSaveUUID", "type txtUUID abcdefg", "erase txtUUID 3", "show",
+                "type txtUUID abcdefghijklmno", "show", "tap btnSaveUUID");
 
             Assert.StartsWith("== formValidateInstance ==", output);
             Assert.Contains("> tap btnSaveUUID\n> type txtUUID abc\n> tap btnSaveUUID\nALERT Alert: Your UUID code is not correct, please try again. [OK]", output);
+            Assert.Contains("txtUUID [Entry, focused]: abcde\n", output);
             Assert.Contains("txtUUID [Entry, focused]: ABCDE-FGHIJ-KLmno", output);
             Assert.Contains("ALERT Info!: Your account is ready Please close your app and open it again. [OK]", output);
             Assert.Equal("ABCDE-FGHIJ-KLmno", File.ReadAllText(Path.Combine(phone, "Documents", "BlueBerryConfigFile")));
@@ -67,7 +69,7 @@ namespace LanreBex.Tests
             Assert.Contains("lblAgin [Label]: 3 Days\nlblLot [Label]: " + lot + " - C-77\nlblCostumer [Label]: Fresh Foods", output);
             Assert.Contains("btnSave [Button]: On Hold " + single, output);
             Assert.Contains("lblStock [Label]: 40\\n20\nlblPalletID [Label]: " + mixed + "\nlblProduct [Label]: Blueberries 6oz Jumbo \\nBlueberries 12oz Jumbo \n", output);
-            Assert.Contains("lblAgin [Label]: 3 Days\\n3 Days", output);
+            Assert.Contains("lblAgin [Label]: 3 Days\\n3 Days\nlblLot [Label]: " + lot + " - C-77\\n" + lot + " - C-77\n", output);
             Assert.Contains("> leave\nALERT Warning: Pallet ID not found [OK]", output);
         }
 
@@ -76,12 +78,14 @@ namespace LanreBex.Tests
         {
             string pallet = Pallet("L1", ("BB6", "Blueberries 6oz", 80));
 
-            string output = Run(NewPhone(), "tap btnPalletInformation", "type txtpalletid " + pallet, "leave", "type txtOnHoldDescription wet boxes", "tap btnSave", "Yes");
+            string output = Run(NewPhone(), "tap btnPalletInformation", "type txtpalletid " + pallet, "leave", "type txtOnHoldDescription wet boxes", "tap btnSave", "Yes",
+                "type txtpalletid NOPALLET", "leave", "tap btnSave", "No");
             string held = Value("SELECT CONCAT(onhold_status, ' ', onhold_description) FROM bbapp_inventory WHERE id_pallet = @p0", pallet);
             string again = Run(NewPhone(), "tap btnPalletInformation", "type txtpalletid " + pallet, "leave", "show", "tap btnSave", "Yes");
 
             Assert.Contains("ALERT Pallet On Hold: Pallet ID " + pallet + " On Hold status. [Ok]", output);
             Assert.Equal("1 wet boxes", held);
+            Assert.Contains("ALERT Warning: Pallet ID not found [OK]\n> tap btnSave\nALERT Confirm: Do you want to RELEASE this pallet? [Yes/No]", output);
             Assert.Contains("txtOnHoldDescription [Entry]: wet boxes\nbtnSave [Button]: Release " + pallet, again);
             Assert.Contains("ALERT Pallet released: Pallet ID " + pallet + " [Ok]", again);
             Assert.Equal("0 ", Value("SELECT CONCAT(onhold_status, ' ', onhold_description) FROM bbapp_inventory WHERE id_pallet = @p0", pallet));
