@@ -11,4 +11,4 @@ if ! mysqladmin ping --silent >/dev/null 2>&1; then
     (mysqld_safe >/dev/null 2>&1 &)
     for i in $(seq 60); do mysqladmin ping --silent >/dev/null 2>&1 && break; sleep 1; done
 fi
-mysql < 002_LanreBex/schema.sql
+mysql < LanreBex/schema.sql
