@@ -15,15 +15,15 @@ namespace LanreBex
         /// </summary>
         public DataTable data_processing(string str)
         {
-            string[] split1 = { "{p}" };
+            string[] body_separator = { "{p}" };
             // Header form is "ip:<pallet>|qp:<count>"; removing these markers leaves the pallet id
             // at index 0 and the product count at index 1, which is missing when the count is empty.
-            string[] split2 = { "ip:", "|qp:", "{p}" };
-            string[] split3 = { "|" };
-            string[] data_split = str.Split(split1, StringSplitOptions.RemoveEmptyEntries);
-            string header1 = data_split[0];
-            string body1 = data_split[1];
-            string[] header_split = header1.Split(split2, StringSplitOptions.RemoveEmptyEntries);
+            string[] header_markers = { "ip:", "|qp:", "{p}" };
+            string[] product_separator = { "|" };
+            string[] data_split = str.Split(body_separator, StringSplitOptions.RemoveEmptyEntries);
+            string header = data_split[0];
+            string body = data_split[1];
+            string[] header_split = header.Split(header_markers, StringSplitOptions.RemoveEmptyEntries);
             pallet_id_ = header_split[0];
             string qty_products = header_split.Length > 1 ? header_split[1] : "";
 
@@ -52,57 +52,57 @@ namespace LanreBex
 
             // Each "|"-separated item becomes one row, and its ","-separated pairs hold key:value
             // fields.
-            string[] split_b1 = body1.Split(split3, StringSplitOptions.RemoveEmptyEntries);
-            string[] split_b2 = { "," };
+            string[] products = body.Split(product_separator, StringSplitOptions.RemoveEmptyEntries);
+            string[] field_separator = { "," };
 
-            foreach(string bodyy1 in split_b1)
+            foreach(string product in products)
             {
                 DataRow dr = dtout.NewRow();
                 dr["pallet_id"] = pallet_id_;
-                string[] split_b2_r = bodyy1.Split(split_b2, StringSplitOptions.RemoveEmptyEntries);
+                string[] fields = product.Split(field_separator, StringSplitOptions.RemoveEmptyEntries);
 
-                foreach(string bodyyy1 in split_b2_r)
+                foreach(string field in fields)
                 {
                     // Only the first piece of the pair is matched as a key, so a value that happens
                     // to equal a key is not read as one.
-                    String[] x12 = bodyyy1.Split(':');
+                    String[] pair = field.Split(':');
                     int p = 0;
 
-                    foreach(string xx in x12)
+                    foreach(string piece in pair)
                     {
-                        switch (p == 0 ? xx : null)
+                        switch (p == 0 ? piece : null)
                         {
                             case "l":
-                                dr["lot"] = x12[p + 1];
+                                dr["lot"] = pair[p + 1];
                                 break;
                             case "d":
-                                dr["product"] = x12[p + 1];
+                                dr["product"] = pair[p + 1];
                                 break;
                             case "s":
-                                dr["size"] = x12[p + 1];
+                                dr["size"] = pair[p + 1];
                                 break;
                             case "p":
-                                dr["packing"] = x12[p + 1];
+                                dr["packing"] = pair[p + 1];
                                 break;
                             case "q":
-                                dr["quality"] = x12[p + 1];
+                                dr["quality"] = pair[p + 1];
                                 break;
                             // Only "qb" fills qty_boxes; "q" alone is quality.
                             case "qb":
-                                dr["qty_boxes"] = x12[p + 1];
+                                dr["qty_boxes"] = pair[p + 1];
                                 break;
                             case "w":
-                                dr["weight"] = x12[p + 1];
+                                dr["weight"] = pair[p + 1];
                                 break;
                             case "b":
-                                dr["brand"] = x12[p + 1];
+                                dr["brand"] = pair[p + 1];
                                 break;
                             // Unknown keys are ignored, so their columns stay DBNull in the row.
                             default:
                                 break;
                         }
                         
-                        // p tracks the index of xx so the value read is always the piece right
+                        // p tracks the index of piece so the value read is always the piece right
                         // after the key.
                         p = p + 1;
                     }
