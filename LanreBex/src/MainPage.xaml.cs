@@ -18,18 +18,17 @@ namespace LanreBex
             try
             {
                 InitializeComponent();
-                DataTable myDataTable = new DataTable();
                 string myNamecompany = null;
                 csEntityCompany myCompany = new csEntityCompany();
-                myDataTable = myCompany.getCompanyInfo();
+                DataTable myDataTable = myCompany.getCompanyInfo();
                 if (myDataTable != null)
                 {
-                    foreach (DataRow mySomething in myDataTable.Rows)
+                    foreach (DataRow myRow in myDataTable.Rows)
                     {
                         // Each row overwrites the name, so with several rows the label shows the
                         // last one; with no rows or a null table it stays null and the label keeps
                         // only its XAML prefix.
-                        myNamecompany = mySomething["nombre"].ToString();
+                        myNamecompany = myRow["nombre"].ToString();
                     }
                 }
                 // Appends to the XAML text "Authorized to: ", so this must run after

@@ -97,7 +97,7 @@ namespace LanreBex
             double xprogress_percent = 100d / Convert.ToDouble(dt.Rows.Count);
             double xprogress_count = 0;
             String xqty_boxes = null;
-            if (Convert.ToInt32(dt.Rows.Count) > 0)
+            if (dt.Rows.Count > 0)
             {
                 csEntityInventory cs = new csEntityInventory();
                 try

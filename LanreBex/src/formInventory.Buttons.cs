@@ -108,7 +108,7 @@ namespace LanreBex
 
                             dt.Rows[i].Delete();
 
-                            var pdetails = await App.SQLiteDB.GetListPalletsOnInventoryByPalletDetailsIDAsync(temp_pallet_id.ToString(),true);
+                            var pdetails = await App.SQLiteDB.GetListPalletsOnInventoryByPalletDetailsIDAsync(temp_pallet_id,true);
 
                             foreach (var item in pdetails)
                             {
@@ -213,7 +213,7 @@ namespace LanreBex
 
             else if (action == "Delete")
             {
-                if (await DisplayAlert("Warning!", "Confirm if do you want to remove the pallet:" + temp_pallet_id.ToString(), "Yes","No"))
+                if (await DisplayAlert("Warning!", "Confirm if do you want to remove the pallet:" + temp_pallet_id, "Yes","No"))
                 {
                     for (int i = dt.Rows.Count - 1; i >= 0; i--)
                     {
@@ -223,7 +223,7 @@ namespace LanreBex
                             weight_temp += Convert.ToDouble(dt.Rows[i]["weight"].ToString()) * Convert.ToDouble(dt.Rows[i]["qty_boxes"].ToString());
                             dt.Rows[i].Delete();
 
-                            var pdetails = await App.SQLiteDB.GetListPalletsOnInventoryByPalletDetailsIDAsync(temp_pallet_id.ToString(), true);
+                            var pdetails = await App.SQLiteDB.GetListPalletsOnInventoryByPalletDetailsIDAsync(temp_pallet_id, true);
 
                             foreach (var item in pdetails)
                             {
@@ -326,7 +326,7 @@ namespace LanreBex
             double im = (100 / Convert.ToDouble(dt.Rows.Count));
             double por = 0;
 
-            if (Convert.ToInt32(dt.Rows.Count) > 0)
+            if (dt.Rows.Count > 0)
             {
                 
                 csEntityInventory objentity = new csEntityInventory();
@@ -341,7 +341,7 @@ namespace LanreBex
                     query = query + "INSERT INTO bbapp_real_inventory_details (id_pallet,token,quantity_boxes,product,lot,weight) VALUES ('" + sql_escape(last_pallet_id) + "','" + sql_escape(token) + "','" + sql_escape(i["qty_boxes"].ToString()) + "','" + sql_escape(i["product"].ToString()) + "','" + sql_escape(i["lot"].ToString()) + "','" + sql_escape(i["weight"].ToString()) + "'); ";
 
                     por += im;
-                    lblProgress.Text = (por).ToString("0.0") + "%";
+                    lblProgress.Text = por.ToString("0.0") + "%";
 
                 }
 

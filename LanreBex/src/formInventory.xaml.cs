@@ -121,7 +121,7 @@ namespace LanreBex
             var inv_list = await App.SQLiteDB.GetInventoryListAsync();
             bool inv_exists = false;
             int exists_inventory_id = 0;
-            Model.Inventory inv_temp = new Model.Inventory();
+            Model.Inventory inv_temp;
             foreach (var item in inv_list)
             {
                 if(item.Status)
@@ -158,7 +158,7 @@ namespace LanreBex
 
                     // Pallet rows and detail rows are both looked up by the stored token, not by
                     // the id, so the token must be restored before this point.
-                    var listPallets = await App.SQLiteDB.GetListPalletsOnInventoryAsync(inv_temp.token.ToString());
+                    var listPallets = await App.SQLiteDB.GetListPalletsOnInventoryAsync(inv_temp.token);
                     foreach (var item in listPallets)
                     {
                         prow = dtPallets.NewRow();
@@ -176,7 +176,7 @@ namespace LanreBex
                     }
 
                     weight_total = 0;
-                    var listPalletsDetails = await App.SQLiteDB.GetListPalletsDetailsOnInventoryAsync(inv_temp.token.ToString());
+                    var listPalletsDetails = await App.SQLiteDB.GetListPalletsDetailsOnInventoryAsync(inv_temp.token);
                     foreach (var item in listPalletsDetails)
                     {
                         row = dt.NewRow();

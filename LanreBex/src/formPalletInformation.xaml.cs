@@ -46,9 +46,8 @@ namespace LanreBex
             {
                 try
                 {
-                    DataTable dt = new DataTable();
                     csEntityInventory objInventory = new csEntityInventory();
-                    dt = objInventory.getPalletDetails(palletid);
+                    DataTable dt = objInventory.getPalletDetails(palletid);
                     
                     if (dt != null)
                     {
@@ -62,7 +61,7 @@ namespace LanreBex
                         lblLot.Text = "";
                         foreach (DataRow dr in dt.Rows)
                         {
-                            if (Convert.ToInt32(dt.Rows.Count) > 0)
+                            if (dt.Rows.Count > 0)
                             {
                                 // When mixto is above zero, each row is appended to the labels on
                                 // its own line; otherwise each row overwrites the labels, so the
@@ -74,7 +73,7 @@ namespace LanreBex
                                     lblProduct.Text = lblProduct.Text + dr["descripcion"].ToString() + " " + objInventory.getProductSize(dr["id_size"].ToString()) + " " + objInventory.getProductQuality(dr["id_quality"].ToString());
                                     lblInboundDate.Text = lblInboundDate.Text + (objInventory.getReceivingDate(dr["id_receiving"].ToString()));
                                     lblAgin.Text = lblAgin.Text + objInventory.getProductAgin(dr["id_receiving"].ToString()) + " Days";
-                                    lblLot.Text = lblLot.Text + dr["lot"].ToString() + " - " + objInventory.getCustomerLot(dr["lot"].ToString()).ToString();
+                                    lblLot.Text = lblLot.Text + dr["lot"].ToString() + " - " + objInventory.getCustomerLot(dr["lot"].ToString());
                                     lblCostumer.Text = objInventory.getPalletCostumerName(dr["id_customer"].ToString());
                                     txtOnHoldDescription.Text = dr["onhold_description"].ToString();
                                     // The hold status is read from every row, so the last row
@@ -83,7 +82,7 @@ namespace LanreBex
                                     // A newline is added only between rows, never after the last.
                                     // With 3 rows, x is 1, 2 and 3, so separators follow rows 1
                                     // and 2 only.
-                                    if (Convert.ToInt32(dt.Rows.Count) > x)
+                                    if (dt.Rows.Count > x)
                                     {
                                         lblStock.Text = lblStock.Text + "\n";
                                         lblProduct.Text = lblProduct.Text + "\n";
@@ -101,7 +100,7 @@ namespace LanreBex
                                     lblProduct.Text = dr["descripcion"].ToString() + " " + objInventory.getProductSize(dr["id_size"].ToString()) + " " + objInventory.getProductQuality(dr["id_quality"].ToString());
                                     lblInboundDate.Text = (objInventory.getReceivingDate(dr["id_receiving"].ToString()));
                                     lblAgin.Text = objInventory.getProductAgin(dr["id_receiving"].ToString()) + " Days";
-                                    lblLot.Text = dr["lot"].ToString() + " - " + objInventory.getCustomerLot(dr["lot"].ToString()).ToString();
+                                    lblLot.Text = dr["lot"].ToString() + " - " + objInventory.getCustomerLot(dr["lot"].ToString());
                                     lblCostumer.Text = objInventory.getPalletCostumerName(dr["id_customer"].ToString());
                                     txtOnHoldDescription.Text = dr["onhold_description"].ToString();
                                 }
@@ -152,7 +151,7 @@ namespace LanreBex
                         // so a failed call leaves the button as it was.
                         onhold = 1;
                         set_btnsave_style();
-                        await DisplayAlert("Pallet On Hold", "Pallet ID " + palletid.ToString() + " On Hold status.", "Ok");
+                        await DisplayAlert("Pallet On Hold", "Pallet ID " + palletid + " On Hold status.", "Ok");
                     }
                     catch (Exception ex)
                     {
@@ -171,7 +170,7 @@ namespace LanreBex
                         objInventory.setHoldPallet("", 0, palletid);
                         onhold = 0;
                         set_btnsave_style();
-                        await DisplayAlert("Pallet released", "Pallet ID " + palletid.ToString(), "Ok");
+                        await DisplayAlert("Pallet released", "Pallet ID " + palletid, "Ok");
                     }
                     catch (Exception ex)
                     {

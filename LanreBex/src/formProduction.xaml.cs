@@ -59,9 +59,8 @@ namespace LanreBex
         {
             if (!string.IsNullOrWhiteSpace(txtRepackNumber.Text))
             {
-                DataTable repackinfo = new DataTable();
                 csEntityProduction repack = new csEntityProduction();
-                repackinfo = repack.getRepackInformacion(txtRepackNumber.Text.Trim());
+                DataTable repackinfo = repack.getRepackInformacion(txtRepackNumber.Text.Trim());
 
                 if (repackinfo != null && repackinfo.Rows.Count > 0)
                 {
@@ -223,7 +222,7 @@ namespace LanreBex
 
         private void pickerQuality_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string colorname = (pickerQuality.SelectedItem).ToString();
+            string colorname = pickerQuality.SelectedItem.ToString();
             string hex = "";
            
             foreach(DataRow row in dtcolor.Rows)

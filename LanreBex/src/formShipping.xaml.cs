@@ -123,7 +123,7 @@ namespace LanreBex
             bool added = false;
             bool exists = false;
 
-            DataTable dt = new DataTable();
+            DataTable dt;
             if (!string.IsNullOrEmpty(txtReadData.Text))
             {
 
@@ -200,7 +200,7 @@ namespace LanreBex
         private void pickerPickTicket_SelectedIndexChanged(object sender, EventArgs e)
         {
             string door = null;
-            DataTable header = new DataTable();
+            DataTable header;
             try
             {
                 csEntityShipping db = new csEntityShipping();
@@ -312,7 +312,7 @@ namespace LanreBex
                                     }
 
                                     var answer_pt = await DisplayAlert("Confirmation", "Do you want load for:\nPick ticket: "
-                                                        + pick_ticket_number.ToString() + "\nCustomer: " + customer
+                                                        + pick_ticket_number + "\nCustomer: " + customer
                                                         + "\nPO: " + customer_po + "\nDoor: " + door_name, "Yes", "No");
                                     if (answer_pt)
                                     {
@@ -416,7 +416,7 @@ namespace LanreBex
             String readDataFromInput = null;
             int sizeReadInput = 0;
 
-            DataTable dtable = new DataTable();
+            DataTable dtable;
                       csEntityInventory dbinv = new csEntityInventory();
 
             if (txtInputData.Text != "" && txtInputData.Text != null)
@@ -549,8 +549,7 @@ namespace LanreBex
                     lblPalletInfo.Text = "";
                     lblLocationInfo.Text = "";
                     txtInputData.Text = "";
-                    DataTable dtPickTicket = new DataTable();
-                    dtPickTicket = db.getPickTickePreviusData(id_shipping_request);
+                    DataTable dtPickTicket = db.getPickTickePreviusData(id_shipping_request);
                     txtInputData.Placeholder = "Pallet ID";
                     dgPallets = new List<rpalletlist>();
                     ReversePopulateProductsOnPallet(dtPickTicket);
@@ -628,7 +627,7 @@ namespace LanreBex
 
         private async void btnSaveShipping_Clicked(object sender, EventArgs e)
         {
-            var answer = await DisplayAlert("Confirmation", "Do you want finish the load for the Pick ticket: " + pick_ticket_number.ToString(), "Yes", "No");
+            var answer = await DisplayAlert("Confirmation", "Do you want finish the load for the Pick ticket: " + pick_ticket_number, "Yes", "No");
             if (answer)
             {
                 try

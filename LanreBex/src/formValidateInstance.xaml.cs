@@ -67,7 +67,7 @@ namespace LanreBex
             // Empty input is ignored without any alert. Only a 17-character code is saved.
             if (!string.IsNullOrEmpty(txtUUID.Text))
             {
-                if (Convert.ToInt16(uuid_tmp.Length) == 17)
+                if (uuid_tmp.Length == 17)
                 {
                     try
                     {
