@@ -298,9 +298,9 @@ namespace LanreBex
         /// </summary>
         private void ReversePopulateList(DataTable dtp)
         {
-            Color yellow = Color.Orange;
+            Color orange = Color.Orange;
             Color red = Color.IndianRed;
-            Color grey = Color.Black;
+            Color black = Color.Black;
 
             if (dtPallets != null)
             {
@@ -326,110 +326,110 @@ namespace LanreBex
                             // The action column sets the colour: "Edit" is orange, "Delete" is
                             // red, and anything else, including "Insert", is black.
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet1.TextColor = yellow;
+                                lblPallet1.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet1.TextColor = red;
                             else
-                                lblPallet1.TextColor = grey;
+                                lblPallet1.TextColor = black;
                             break;
                         case 1:
                             lblPallet2.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet2.TextColor = yellow;
+                                lblPallet2.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet2.TextColor = red;
                             else
-                                lblPallet2.TextColor = grey;
+                                lblPallet2.TextColor = black;
                             break;
                         case 2:
                             lblPallet3.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet3.TextColor = yellow;
+                                lblPallet3.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet3.TextColor = red;
                             else
-                                lblPallet3.TextColor = grey;
+                                lblPallet3.TextColor = black;
                             break;
                         case 3:
                             lblPallet4.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet4.TextColor = Color.Orange;
+                                lblPallet4.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet4.TextColor = red;
                             else
-                                lblPallet4.TextColor = grey;
+                                lblPallet4.TextColor = black;
                             break;
                         case 4:
                             lblPallet5.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet5.TextColor = Color.Orange;
+                                lblPallet5.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet5.TextColor = red;
                             else
-                                lblPallet5.TextColor = grey;
+                                lblPallet5.TextColor = black;
                             break;
                         case 5:
                             lblPallet6.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet6.TextColor = Color.Orange;
+                                lblPallet6.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet6.TextColor = red;
                             else
-                                lblPallet6.TextColor = grey;
+                                lblPallet6.TextColor = black;
                             break;
                         case 6:
                             lblPallet7.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet7.TextColor = Color.Orange;
+                                lblPallet7.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet7.TextColor = red;
                             else
-                                lblPallet7.TextColor = grey;
+                                lblPallet7.TextColor = black;
                             break;
                         case 7:
                             lblPallet8.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet8.TextColor = Color.Orange;
+                                lblPallet8.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet8.TextColor = red;
                             else
-                                lblPallet8.TextColor = grey;
+                                lblPallet8.TextColor = black;
                             break;
                         case 8:
                             lblPallet9.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet9.TextColor = Color.Orange;
+                                lblPallet9.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet9.TextColor = red;
                             else
-                                lblPallet9.TextColor = grey;
+                                lblPallet9.TextColor = black;
                             break;
                         case 9:
                             lblPallet10.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet10.TextColor = Color.Orange;
+                                lblPallet10.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet10.TextColor = red;
                             else
-                                lblPallet10.TextColor = Color.Black;
+                                lblPallet10.TextColor = black;
                             break;
                         case 10:
                             lblPallet11.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet11.TextColor = Color.Orange;
+                                lblPallet11.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet11.TextColor = red;
                             else
-                                lblPallet11.TextColor = Color.Black;
+                                lblPallet11.TextColor = black;
                             break;
                         case 11:
                             lblPallet12.Text = dtPallets.Rows[a]["pallet_id"].ToString();
                             if (dtPallets.Rows[a]["action"].ToString() == "Edit") //edit if pallet was edited
-                                lblPallet12.TextColor = Color.Orange;
+                                lblPallet12.TextColor = orange;
                             else if (dtPallets.Rows[a]["action"].ToString() == "Delete")
                                 lblPallet12.TextColor = red;
                             else
-                                lblPallet12.TextColor = Color.Black;
+                                lblPallet12.TextColor = black;
                             break;
                     }
                     j = j + 1;
