@@ -323,8 +323,8 @@ namespace LanreBex
 
             string last_pallet_id = null;
 
-            double im = (100 / Convert.ToDouble(dt.Rows.Count));
-            double por = 0;
+            double step = (100 / Convert.ToDouble(dt.Rows.Count));
+            double progress = 0;
 
             if (dt.Rows.Count > 0)
             {
@@ -340,8 +340,8 @@ namespace LanreBex
                     last_pallet_id = i["pallet_id"].ToString();
                     query = query + "INSERT INTO bbapp_real_inventory_details (id_pallet,token,quantity_boxes,product,lot,weight) VALUES ('" + sql_escape(last_pallet_id) + "','" + sql_escape(token) + "','" + sql_escape(i["qty_boxes"].ToString()) + "','" + sql_escape(i["product"].ToString()) + "','" + sql_escape(i["lot"].ToString()) + "','" + sql_escape(i["weight"].ToString()) + "'); ";
 
-                    por += im;
-                    lblProgress.Text = por.ToString("0.0") + "%";
+                    progress += step;
+                    lblProgress.Text = progress.ToString("0.0") + "%";
 
                 }
 
@@ -445,8 +445,8 @@ namespace LanreBex
 
         public async Task Volver()
         {
-            bool action = await DisplayAlert("Warning!", "Do you want return to the main menu?", "Yes", "No");
-            if (action)
+            bool answer = await DisplayAlert("Warning!", "Do you want return to the main menu?", "Yes", "No");
+            if (answer)
             {
                 await Navigation.PopToRootAsync();
             }

@@ -441,7 +441,7 @@ namespace LanreBex
         #endregion "Pallet added List in Grid"
 
 
-        void bbtnHold_Clicked(object sender, EventArgs e)
+        void btnHold_Clicked(object sender, EventArgs e)
         {
             
             var btn = (Button)sender;
@@ -563,19 +563,19 @@ namespace LanreBex
                         // as dt.
                         if (searchPalletID(_pallet_id))
                         {
-                            DataTable dtPallet_tmp1 = new DataTable();
-                            dtPallet_tmp1.Columns.Add("pallet_id");
-                            dtPallet_tmp1.Columns.Add("token");
-                            dtPallet_tmp1.Columns.Add("item");
-                            dtPallet_tmp1.Columns.Add("product");
-                            dtPallet_tmp1.Columns.Add("lot");
-                            dtPallet_tmp1.Columns.Add("size");
-                            dtPallet_tmp1.Columns.Add("quality");
-                            dtPallet_tmp1.Columns.Add("id_product");
-                            dtPallet_tmp1.Columns.Add("qty_boxes");
-                            dtPallet_tmp1.Columns.Add("packing");
-                            dtPallet_tmp1.Columns.Add("brand");
-                            dtPallet_tmp1.Columns.Add("weight");
+                            DataTable dtPallet_loaded = new DataTable();
+                            dtPallet_loaded.Columns.Add("pallet_id");
+                            dtPallet_loaded.Columns.Add("token");
+                            dtPallet_loaded.Columns.Add("item");
+                            dtPallet_loaded.Columns.Add("product");
+                            dtPallet_loaded.Columns.Add("lot");
+                            dtPallet_loaded.Columns.Add("size");
+                            dtPallet_loaded.Columns.Add("quality");
+                            dtPallet_loaded.Columns.Add("id_product");
+                            dtPallet_loaded.Columns.Add("qty_boxes");
+                            dtPallet_loaded.Columns.Add("packing");
+                            dtPallet_loaded.Columns.Add("brand");
+                            dtPallet_loaded.Columns.Add("weight");
                             temp_pallet_id = _pallet_id;
                             foreach (DataRow r in dt.Rows)
                             {
@@ -583,7 +583,7 @@ namespace LanreBex
                                 {
                                     // Only the display fields are copied, so token, item and
                                     // id_product stay empty in this copy.
-                                    DataRow row = dtPallet_tmp1.NewRow();
+                                    DataRow row = dtPallet_loaded.NewRow();
                                     row["pallet_id"] = r["pallet_id"].ToString();
                                     row["lot"] = r["lot"].ToString();
                                     row["size"] = r["size"].ToString();
@@ -593,13 +593,13 @@ namespace LanreBex
                                     row["brand"] = r["brand"].ToString();
                                     row["packing"] = r["packing"].ToString();
                                     row["weight"] = r["weight"].ToString();
-                                    dtPallet_tmp1.Rows.Add(row);
+                                    dtPallet_loaded.Rows.Add(row);
                                 }
                             }
-                            if (dtPallet_tmp1.Rows.Count > 0)
+                            if (dtPallet_loaded.Rows.Count > 0)
                             {
                                 dgridProductsOnPallets = new List<palletlistp>();
-                                ReversePopulateProductsOnPallet(dtPallet_tmp1);
+                                ReversePopulateProductsOnPallet(dtPallet_loaded);
                                 temp_pallet_id = _pallet_id;
                                 txtInputData.Text = "";
                                 txtInputData.Focus();

@@ -138,8 +138,8 @@ namespace LanreBex
             // onhold decides the action: 0 offers hold, any other value offers release.
             if (onhold == 0)
             {
-                var x = await DisplayAlert("Confirm", "Do you want to put this pallet ON HOLD?", "Yes", "No");
-                if (x)
+                var answer = await DisplayAlert("Confirm", "Do you want to put this pallet ON HOLD?", "Yes", "No");
+                if (answer)
                 {
                     try
                     {
@@ -161,8 +161,8 @@ namespace LanreBex
             }
             else
             {
-                var x = await DisplayAlert("Confirm", "Do you want to RELEASE this pallet?", "Yes", "No");
-                if (x)
+                var answer = await DisplayAlert("Confirm", "Do you want to RELEASE this pallet?", "Yes", "No");
+                if (answer)
                 {
                     try
                     {

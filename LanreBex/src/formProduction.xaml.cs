@@ -222,12 +222,12 @@ namespace LanreBex
 
         private void pickerQuality_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string colorname = pickerQuality.SelectedItem.ToString();
+            string quality_name = pickerQuality.SelectedItem.ToString();
             string hex = "";
            
             foreach(DataRow row in dtcolor.Rows)
             {
-                if (row["descripcion"].ToString() == colorname)
+                if (row["descripcion"].ToString() == quality_name)
                 {
                     hex = row["color"].ToString();
                 }
@@ -235,7 +235,7 @@ namespace LanreBex
 
             Color clr = Color.FromHex(hex);
             lblQualitycolor.BackgroundColor = clr;
-            quality = colorname;
+            quality = quality_name;
         }
     }
 }

@@ -131,13 +131,13 @@ namespace LanreBex
                         {
                             // If several rows come back, the values from the last row are the ones
                             // kept.
-                            foreach (DataRow rows in dt.Rows)
+                            foreach (DataRow row in dt.Rows)
                             {
-                                id_pallet = rows["id"].ToString();
-                                pallet_id = rows["id_pallet"].ToString();
-                                qty_boxes = Convert.ToInt32(rows["quantity_boxes"].ToString());
-                                lot = rows["lot"].ToString();
-                                location_id = Convert.ToInt32(rows["id_location"]);
+                                id_pallet = row["id"].ToString();
+                                pallet_id = row["id_pallet"].ToString();
+                                qty_boxes = Convert.ToInt32(row["quantity_boxes"].ToString());
+                                lot = row["lot"].ToString();
+                                location_id = Convert.ToInt32(row["id_location"]);
                             }
 
                             txtpallet.Text = "";
@@ -164,12 +164,12 @@ namespace LanreBex
 
                         if (dt != null)
                         {
-                            foreach (DataRow rows in dt.Rows)
+                            foreach (DataRow row in dt.Rows)
                             {
-                                id_pallet = rows["id"].ToString();
-                                qty_boxes = Convert.ToInt32(rows["quantity_boxes"].ToString());
-                                lot = rows["lot"].ToString();
-                                location_id = Convert.ToInt32(rows["id_location"]);
+                                id_pallet = row["id"].ToString();
+                                qty_boxes = Convert.ToInt32(row["quantity_boxes"].ToString());
+                                lot = row["lot"].ToString();
+                                location_id = Convert.ToInt32(row["id_location"]);
                             }
 
                             txtpallet.Text = "";
@@ -205,8 +205,8 @@ namespace LanreBex
                         // Afterwards the screen returns to Scan mode.
                         if (action == "Clear")
                         {
-                            csEntityInventory objinventory2 = new csEntityInventory();
-                            objinventory2.setFreeLocationFromInventory(location);
+                            objinventory = new csEntityInventory();
+                            objinventory.setFreeLocationFromInventory(location);
 
                             txtpallet.Text = "";
                             if(occupedwith != null)
@@ -257,8 +257,8 @@ namespace LanreBex
                 if (ctrl_rack == true && ctrl_pallet == true)
                 {
 
-                    csEntityInventory objinventory3 = new csEntityInventory();
-                    objinventory3.setLocation(id_pallet, loc);
+                    objinventory = new csEntityInventory();
+                    objinventory.setLocation(id_pallet, loc);
 
                     saveData(pallet_id, lot, location_data, qty_boxes);
 
@@ -295,9 +295,9 @@ namespace LanreBex
             int count = 0, idposition = 0;
 
             // If the ID appears more than once, the position of the last match is the one removed.
-            foreach (DataRow rows in dtPallets.Rows)
+            foreach (DataRow row in dtPallets.Rows)
             {
-                if (palletid == rows["pallet_id"].ToString())
+                if (palletid == row["pallet_id"].ToString())
                 {
                     idexists = true;
                     idposition = count;
